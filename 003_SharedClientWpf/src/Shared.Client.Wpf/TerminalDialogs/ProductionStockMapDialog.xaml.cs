@@ -8,7 +8,7 @@ public partial class ProductionStockMapDialog : TerminalDialog
 {
     public Document Result { get; set; }
 
-    public ProductionStockMapDialog(ProductionStockMapViewModel viewModel)
+    public ProductionStockMapDialog(ProductionPlanMapViewModel viewModel)
     {
         InitializeComponent();
 

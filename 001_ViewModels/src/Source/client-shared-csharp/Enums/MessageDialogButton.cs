@@ -1,0 +1,6 @@
+namespace Shared.Client.Enums;
+
+public enum MessageDialogButton
+{
+    Ok
+}

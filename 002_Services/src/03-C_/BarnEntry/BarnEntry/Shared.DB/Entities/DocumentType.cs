@@ -1,0 +1,6 @@
+namespace Shared.Data.Entities;
+
+public class DocumentType : BaseEntity
+{
+    public string? Code { get; set; }
+}

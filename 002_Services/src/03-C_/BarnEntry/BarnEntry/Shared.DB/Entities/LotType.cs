@@ -1,0 +1,6 @@
+namespace Shared.Data.Entities;
+
+public class LotType : BaseEntity
+{
+    public string? Name { get; set; }
+}

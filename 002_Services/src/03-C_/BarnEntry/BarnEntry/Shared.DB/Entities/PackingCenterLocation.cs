@@ -1,0 +1,6 @@
+namespace Shared.Data.Entities;
+
+public class PackingCenterLocation : BaseEntity
+{
+    public string? Name { get; set; }
+}

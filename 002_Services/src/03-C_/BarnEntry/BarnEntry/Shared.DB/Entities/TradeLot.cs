@@ -1,0 +1,6 @@
+namespace Shared.Data.Entities;
+
+public class TradeLot : BaseEntity
+{
+    public string? Code { get; set; }
+}

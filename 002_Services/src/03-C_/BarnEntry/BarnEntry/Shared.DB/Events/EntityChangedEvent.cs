@@ -1,0 +1,3 @@
+namespace Shared.Events;
+
+public abstract record EntityChangedEvent<T>(T Entity);

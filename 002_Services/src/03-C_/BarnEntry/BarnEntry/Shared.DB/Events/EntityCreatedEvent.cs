@@ -1,0 +1,3 @@
+namespace Shared.Events;
+
+public record EntityCreatedEvent<T>(T Entity) : EntityChangedEvent<T>(Entity);

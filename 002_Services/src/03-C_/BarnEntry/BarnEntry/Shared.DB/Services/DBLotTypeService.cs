@@ -1,0 +1,15 @@
+using Shared.Data.DbContexts;
+using Shared.Data.Entities;
+using Shared.DB.Interfaces;
+using Shared.Events.Interfaces;
+using Shared.Interfaces;
+
+namespace Shared.DB.Services;
+
+public class DBLotTypeService : DBBaseEntityService<LotType>, ILotTypeService
+{
+    public DBLotTypeService(AppDbContext dbContext, IBaseEntityRepository<LotType> repository,
+        IEntityEventStore entityEventStore) : base(dbContext, repository, entityEventStore)
+    {
+    }
+}
