@@ -46,6 +46,7 @@ public class ProductionPlanMapViewModelTests
         Assert.Equal([(50.0, 40.0, 10.0), (10.0, 50.0, 0.0)], Quantities(viewModel));
         viewModel.SelectedEggProductionSystem = viewModel.EggProductionSystems.Single(s => s.Id == _bio.Id);
         Assert.Equal([(7.0, 0.0, 7.0)], Quantities(viewModel));
+        Assert.Equal(viewModel.SelectedDate = new(2027, 1, 4), viewModel.Items.Single().PlannedDate);
         (bool, Document?)? closed = null;
         viewModel.RequestClose += (hasResult, document) => closed = (hasResult, document);
         viewModel.CloseCommand.Execute(null);

@@ -152,7 +152,7 @@ public partial class ProductionPlanMapViewModel : ObservableObject
                 = productQuantityDictionary.TryGetValue((product.Id!.Value, productPackaging?.Id), out var stock)
                 ? stock : 0;
 
-            var plannedDate = DateTime.Today;
+            var plannedDate = SelectedDate;
 
             var item = new ProductionPlanItem
             {
