@@ -205,8 +205,7 @@ namespace Shared.Client.Wpf.TerminalDialogs
                 }
             }
 
-            var entity = ProductionRunSupplyModel.GetEntity();
-            Result = entity;
+            Result = ProductionRunSupplyModel.GetEntity();
             DialogResult = true;
         }
 

@@ -122,7 +122,7 @@ public partial class ProductionPlanMapViewModel : ObservableObject
                 ]
             );
 
-        var productQuatityMap = documents
+        var productQuantityMap = documents
             .SelectMany(d => d.DocumentLines ?? [])
             .Where(dl =>
                 dl.Product != null
@@ -134,7 +134,7 @@ public partial class ProductionPlanMapViewModel : ObservableObject
             .Select(g => (Product: g.First().Product!, ProductPackaging: g.First().ProductPackaging!, TotalQuantity: g.Sum(dl => dl.Quantity)))
             .ToList();
 
-        var productIds = productQuatityMap
+        var productIds = productQuantityMap
             .Select(p => p.Product.Id!.Value)
             .ToList();
 
@@ -146,17 +146,15 @@ public partial class ProductionPlanMapViewModel : ObservableObject
 
         var items =
             new List<ProductionPlanItem>();
-        foreach ((var product, var productPackaging, var orderedQuantity) in productQuatityMap)
+        foreach ((var product, var productPackaging, var orderedQuantity) in productQuantityMap)
         {
             var quantityInStock
                 = productQuantityDictionary.TryGetValue((product.Id!.Value, productPackaging?.Id), out var stock)
                 ? stock : 0;
 
-            var plannedDate = SelectedDate;
-
             var item = new ProductionPlanItem
             {
-                PlannedDate = plannedDate,
+                PlannedDate = SelectedDate,
                 Product = product,
                 ProductPackaging = productPackaging,
                 OrderedQuantity = orderedQuantity,
